@@ -27,8 +27,9 @@ namespace Tests
 
             Assert.False(File.Exists(Path.Combine(data, "old.msi")));
             Assert.Equal(new[] { "ExampleProduct production", "ElvavanSoftwareUpdater production" }, File.ReadAllLines(Path.Combine(data, "installed.txt")));
-            Assert.Contains("ERROR Utilities.ProcessException: ", File.ReadAllText(Path.Combine(data, "SoftwareUpdater.log")));
-            Assert.Contains("\"MissingProduct\" -b \"production\" exited with code 1.", File.ReadAllText(Path.Combine(data, "SoftwareUpdater.log")));
+            string log = File.ReadAllText(Path.Combine(data, "SoftwareUpdater.log"));
+            Assert.Contains("ERROR Utilities.ProcessException: ", log);
+            Assert.Contains("\"MissingProduct\" -b \"production\" exited with code 1.", log);
         }
 
         [Fact]
