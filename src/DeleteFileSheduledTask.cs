@@ -7,8 +7,8 @@ namespace SoftwareUpdater
     {
         public void SheduleDelete(string filepath, TimeSpan delay)
         {
-            // Runs as SYSTEM, fires once after the delay, and deletes itself two minutes after it
-            // expires.
+            // Runs as SYSTEM, fires once after the delay, expires a minute later, and deletes itself
+            // two minutes after that.
             TaskDefinition td = TaskService.Instance.NewTask();
             td.Principal.LogonType = TaskLogonType.ServiceAccount;
             td.Principal.UserId = "NT AUTHORITY\\SYSTEM";
@@ -16,7 +16,7 @@ namespace SoftwareUpdater
             //One time in x minutes
             RegistrationTrigger regTrigger = new RegistrationTrigger();
             regTrigger.Delay = delay;
-            regTrigger.EndBoundary = DateTime.Now.Add(delay);
+            regTrigger.EndBoundary = DateTime.Now.Add(delay).AddMinutes(1);
             td.Triggers.Add(regTrigger);
      
             td.Actions.Add(new ExecAction("cmd", "/c \"del /f \"" + filepath + "\"\"", null));
